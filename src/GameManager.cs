@@ -6,7 +6,8 @@ public class GameManager : MonoBehaviour {
 
 	public enum GameState {	
 		Paused,
-		Running
+		Running,
+		PAUSE_STATE = Paused
 	}
 	
 	protected static GameManager _instance;
@@ -18,6 +19,9 @@ public class GameManager : MonoBehaviour {
 	public GameState currentState {
 		get {
 			return _currentState;
+		}
+		set {
+			_currentState = value;
 		}
 	}
 

@@ -16,6 +16,11 @@ public class PushButton : GridPiece {
 	override public bool canOverlapWithClaimer(GridPiece claimer) {
 		return ! claimer.hasType(WALL_TYPE | GLITCH_TYPE);
 	}
+
+	override public void push(Dir dir) {
+		base.push(dir);
+		SendMessage("xPressed", SendMessageOptions.DontRequireReceiver);
+	}
 	
 	override public bool canPush (Dir dir)
 	{		
