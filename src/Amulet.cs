@@ -18,7 +18,7 @@ public class Amulet : GridPiece {
 				if (! messageBox.activeInHierarchy) {
 					messageBox.SetActive(true);
 				}
-				GridManager.instance.currentState = GridManager.GameState.PAUSE_STATE;
+				GridManager.instance.currentState = GridManager.GameState.Paused;
 			}
 		}
 	}

@@ -6,8 +6,7 @@ public class GameManager : MonoBehaviour {
 
 	public enum GameState {	
 		Paused,
-		Running,
-		PAUSE_STATE = Paused
+		Running
 	}
 	
 	protected static GameManager _instance;
