@@ -72,7 +72,7 @@ public class Bomb : GridPiece {
 					if (GridManager.instance.inGrid(gp)) {
 						bool wall = true;
 						foreach(GridPiece g in GridManager.instance.currentGridInhabitants(gp)) {
-							if (g.hasType(WALL_TYPE + PLAYER_TYPE + FIRE_TYPE)) {
+							if (g.hasType(WALL_TYPE | PLAYER_TYPE | FIRE_TYPE)) {
 								wall = false;
 							}
 						}
@@ -81,7 +81,7 @@ public class Bomb : GridPiece {
 						}
 						if (wall) {
 							Vector2 ap = GridManager.instance.toActualCoord(gp);
-							GameObject flame = (Instantiate(flamePrefab)) as GameObject;
+							GameObject flame = Instantiate(flamePrefab) as GameObject;
 							flame.transform.parent = GridManager.instance.transform;
 							flame.transform.localScale = Vector3.one;
 							GridPiece fScript = flame.GetComponent<GridPiece>();

@@ -41,7 +41,7 @@ public class Flame : GridPiece {
 		Collider2D wallHit = Physics2D.OverlapPoint( transform.position, 1 << LayerMask.NameToLayer("Wall"));
 		if (wallHit != null) {
 
-			float actualWidth = transform.parent.localScale.x * 1.0f;
+			float actualWidth = transform.parent.localScale.x;
 
 			bool yMoveUp = wallHit.transform.position.y - bombPos.y > actualWidth * 2;
 			bool xMoveRight = wallHit.transform.position.x - bombPos.x > actualWidth * 3;

@@ -292,7 +292,7 @@ public class GridPiece : MonoBehaviour {
 
 		RaycastHit2D wallHit = Physics2D.Raycast(transform.position, 
 		                                         direction, 
-		                                         1 * actualWidth,
+		                                         actualWidth,
 		                                         1 << LayerMask.NameToLayer("Wall"));
 		if (wallHit) {
 			return false;

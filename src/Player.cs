@@ -133,7 +133,7 @@ public class Player : GridPiece {
 
 		RaycastHit2D wallHit = Physics2D.Raycast(transform.position, 
 		                                         direction, 
-		                                         1 * actualWidth,
+		                                         actualWidth,
 		                                         1 << LayerMask.NameToLayer("Wall"));
 		if (wallHit) {
 			return false;
