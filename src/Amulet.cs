@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class Amulet : GridPiece {
 
@@ -12,8 +11,7 @@ public class Amulet : GridPiece {
 	}
 
 	override public void performTurn() {
-		List<GridPiece> gridPieces = GridManager.instance.currentGridInhabitants(_gridPos);
-		foreach(GridPiece p in gridPieces) {
+		foreach(GridPiece p in GridManager.instance.currentGridInhabitants(_gridPos)) {
 			if (p.hasType(PLAYER_TYPE)) {
 				if (! messageBox.activeInHierarchy) {
 					messageBox.SetActive(true);

@@ -166,11 +166,8 @@ public class GridPiece : MonoBehaviour {
 	}
 
 	protected void updateMotion() {
-		float actualDistX = _velocity.x * Time.deltaTime;
-		x += actualDistX;
-
-		float actualDistY = _velocity.y * Time.deltaTime;
-		y += actualDistY;
+		x += _velocity.x * Time.deltaTime;
+		y += _velocity.y * Time.deltaTime;
 	}
 
 	protected void updatePointMovement() {

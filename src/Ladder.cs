@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class Ladder : GridPiece {
 	// Use this for initialization
@@ -9,8 +8,7 @@ public class Ladder : GridPiece {
 
 	override public void performTurn () {
 		
-		List<GridPiece> gridPieces = GridManager.instance.currentGridInhabitants(_gridPos);
-		foreach(GridPiece p in gridPieces) {
+		foreach(GridPiece p in GridManager.instance.currentGridInhabitants(_gridPos)) {
 			if (p.hasType(PLAYER_TYPE)) {
 				// end the level
 				GridManager.instance.nextLevel();
