@@ -12,9 +12,6 @@ public class GameManager : MonoBehaviour {
 	protected static GameManager _instance;
 	protected GameState _currentState = GameState.Running;
 
-	public GameManager() {
-	}
-
 	public GameState currentState {
 		get {
 			return _currentState;
